@@ -1,0 +1,13 @@
+namespace WebHost
+{
+    public partial class WebForm1
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.WebControls.Button Button3;
+
+        protected global::System.Web.UI.WebControls.Button Button1;
+
+        protected global::System.Web.UI.WebControls.Button Button2;
+    }
+}
