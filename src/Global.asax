@@ -1,0 +1,1 @@
+<%@ Application Inherits="WebHost.Global" Language="C#" %>
