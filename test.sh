@@ -3,7 +3,7 @@
 cd "$(dirname "$0")/src" || exit 1
 rm -rf Image/{t,test}.png Image/downLoad.jpg UploadDocument/{t,RestUploaded}.txt UploadDocument/d && mkdir UploadDocument/d
 bash ../start.sh & site=$!
-u=http://localhost:23957 s=http://localhost:23957/RawService in='C:\Documents and Settings\Administrator\桌面\' pass=0 fail=0
+u=http://localhost:23957 s=$u/RawService in='C:\Documents and Settings\Administrator\桌面\' pass=0 fail=0
 for i in {1..60}; do curl -sf $s/ -o /dev/null && break; kill -0 $site && sleep 2 || break; done
 check() { if eval "$2"; then ((pass++)); else ((fail++)); echo "FAIL: $1"; fi; }
 press() {
