@@ -1,5 +1,4 @@
 #!/bin/bash
-# Builds WebHost and serves src/ on http://localhost:23957/ until stopped.
 cd "$(dirname "$0")" && dotnet build src -nologo -v q || exit 1
 (cd src && exec fastcgi-mono-server4 /applications=/:"$PWD" /socket=tcp:127.0.0.1:23958) & fcgi=$!
 nginx -p "$PWD/" -c nginx.conf & web=$!

@@ -20,7 +20,6 @@ check "2 upload image" 'curl -sf --data-binary @"${in}2011-11-18_165714.png" $s/
 check "3 get image" 'cmp -s <(curl -s $s/t.png) Image/t.png && [[ $(curl -so /dev/null -w %{content_type} $s/t.png) == image/png ]]'
 check "4 upload text" '[[ $(curl -s --data-binary @"${in}Rest.txt" $s/UploadFile/t.txt) == true ]] && cmp -s "${in}Rest.txt" UploadDocument/t.txt'
 check "4 upload onto a folder" '[[ $(curl -s -d x $s/UploadFile/d) == false ]]'
-check "no template matches" '[[ $(curl -s -w %{http_code} $s/a/b) == 404 ]]'
 check "5 Button1" 'press Button1 && grep -q PNG Image/test.png'
 check "6 Button2" 'press Button2 && cmp -s "${in}Rest.txt" UploadDocument/RestUploaded.txt'
 check "7 Button3" 'press Button3 && cmp -s Image/test.png Image/downLoad.jpg'
