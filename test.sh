@@ -22,7 +22,7 @@ check "4 upload text" '[[ $(curl -s --data-binary @"${in}Rest.txt" $s/UploadFile
 check "4 upload onto a folder" '[[ $(curl -s -d x $s/UploadFile/d) == false ]]'
 check "5 Button1" 'press Button1 && grep -q PNG Image/test.png'
 check "6 Button2" 'press Button2 && cmp -s "${in}Rest.txt" UploadDocument/RestUploaded.txt'
-check "7 Button3" 'press Button3 && cmp -s Image/test.png Image/downLoad.jpg'
+check "7 Button3" 'press Button3 && press Button3 && cmp -s Image/test.png Image/downLoad.jpg'
 
 kill $site; wait $site
 echo "$pass passed, $fail failed"
