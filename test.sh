@@ -13,7 +13,7 @@ press() {
         --data-urlencode "__EVENTVALIDATION=$(v __EVENTVALIDATION)"
 }
 base64 -d <<<iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC >"${in}2011-11-18_165714.png"
-echo 'Rest 上传 é' >"${in}Rest.txt"
+printf 'Rest \xc9\xcf\xb4\xab\n' >"${in}Rest.txt"
 
 check "1 hello" '[[ $(curl -s $s/) == *">Hello,Rest !</string>" ]]'
 check "2 upload image" 'curl -sf --data-binary @"${in}2011-11-18_165714.png" $s/upload/t.png && grep -q PNG Image/t.png'

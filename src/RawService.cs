@@ -64,10 +64,10 @@ namespace WebHost
             string path = ResolveInFolder(HttpContext.Current.Server.MapPath("~/UploadDocument"), fileName);
             try
             {
-                using (StreamReader reader = new StreamReader(stream))
+                using (MemoryStream buffer = new MemoryStream())
                 {
-                    string strContent = reader.ReadToEnd();
-                    byte[] temp = Encoding.UTF8.GetBytes(strContent);
+                    stream.CopyTo(buffer);
+                    byte[] temp = buffer.ToArray();
                     //创建文件流    FileStream (string path, FileMode mode)
                     using (FileStream fs = new FileStream(path, FileMode.Create))
                     {
