@@ -37,10 +37,10 @@ namespace WebHost
         {
             Image image = Image.FromStream(fileStream);
             string sericePath = HttpContext.Current.Server.MapPath("~/Image");
-            image.Save(ResolveInFolder(sericePath, fileName));
+            image.Save(ResolveInFolder(sericePath, fileName, ".png", ".jpg", ".jpeg", ".gif", ".bmp"));
         }
 
-        private static string ResolveInFolder(string baseFolder, string name)
+        private static string ResolveInFolder(string baseFolder, string name, params string[] extensions)
         {
             string root = Path.GetFullPath(baseFolder);
             if (!root.EndsWith(Path.DirectorySeparatorChar.ToString()))
@@ -48,7 +48,8 @@ namespace WebHost
                 root += Path.DirectorySeparatorChar;
             }
             string fullPath = Path.GetFullPath(Path.Combine(root, name));
-            if (!fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase) || fullPath.Length == root.Length)
+            if (!fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase) || fullPath.Length == root.Length
+                || extensions.Length > 0 && Array.IndexOf(extensions, Path.GetExtension(fullPath).ToLowerInvariant()) < 0)
             {
                 throw new WebFaultException(HttpStatusCode.BadRequest);
             }
@@ -61,7 +62,7 @@ namespace WebHost
         public bool UploadFile(string fileName, Stream stream)
         {
             //服务器目录
-            string path = ResolveInFolder(HttpContext.Current.Server.MapPath("~/UploadDocument"), fileName);
+            string path = ResolveInFolder(HttpContext.Current.Server.MapPath("~/UploadDocument"), fileName, ".txt");
             try
             {
                 using (MemoryStream buffer = new MemoryStream())
