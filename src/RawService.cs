@@ -35,9 +35,11 @@ namespace WebHost
         [WebInvoke(UriTemplate = "upload/{fileName}")]
         public void SaveImage(string fileName, Stream fileStream)
         {
-            Image image = Image.FromStream(fileStream);
-            string sericePath = HttpContext.Current.Server.MapPath("~/Image");
-            image.Save(ResolveInFolder(sericePath, fileName, ".png", ".jpg", ".jpeg", ".gif", ".bmp"));
+            using (Image image = Image.FromStream(fileStream))
+            {
+                string sericePath = HttpContext.Current.Server.MapPath("~/Image");
+                image.Save(ResolveInFolder(sericePath, fileName, ".png", ".jpg", ".jpeg", ".gif", ".bmp"));
+            }
         }
 
         private static string ResolveInFolder(string baseFolder, string name, params string[] extensions)
