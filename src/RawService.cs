@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using System.Text;
 using System.Drawing;
 using System.Web;
 using System.ServiceModel.Activation;
