@@ -50,14 +50,12 @@ namespace WebHost
             HttpResponseMessage response = httpClient.Get("http://localhost:23957/RawService/test.png");
             response.EnsureStatusIsSuccessful();
 
-            #region 二
             HttpContent httpContent = response.Content;
             string physicsPath = Server.MapPath("Image");
             using (FileStream filestream = new FileStream(Path.Combine(physicsPath, "downLoad.jpg"), FileMode.Create))
             {
                 httpContent.WriteTo(filestream);
             }
-            #endregion 
         }
     }
 }
